@@ -4,7 +4,7 @@ using UnityEngine;
 /// Enemy that, once active, faces the player, plays its fire animation and drains player health
 /// until killed.
 /// </summary>
-public class StandingSoldierBodyScript : MonoBehaviour
+public class StandingSoldierBodyScript : MonoBehaviour, SoldirBodyOneShoot
 {
 	public TPSA_PlayerController PController;
 	public bool IsDead;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Variant whose death removes Soldierformoveenable rather than this object and spawns the ragdoll
 /// in that object's place.
 /// </summary>
-public class standSoldierHeadshoot : MonoBehaviour
+public class standSoldierHeadshoot : MonoBehaviour, SoldirBodyOneShoot
 {
 	public TPSA_PlayerController PController;
 	public bool IsDead;

@@ -1,0 +1,297 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in keeps static state: the scene, PlayerPrefs and Time.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public class GameTests
+{
+	public GameTests ()
+	{
+		PlayerPrefs.DeleteAll ();
+		Time.timeScale = 1;
+	}
+
+	static MainMenu OpenMenu ()
+	{
+		var menu = Scenes.Menu ();
+		Engine.Frame ();
+		return menu;
+	}
+
+	static Level StartLevel (int index, bool sight = true)
+	{
+		var L = Scenes.Level (index);
+		L.Sight.SetActive (sight);
+		Engine.Frame ();
+		return L;
+	}
+
+	static void KillSoldiers (Level L)
+	{
+		L.Soldier.ReceiveDamage (L.Shot (500, Hit (L.Soldier)));
+		L.HeadSoldier.ReceiveDamage (L.Shot (300, Hit (L.HeadSoldier)));
+	}
+
+	static Collider Hit (Component target) => target.GetComponent<Collider> ();
+	static float Alpha (string panel) => GameObject.Find (panel).GetComponent<UIPanel> ().alpha;
+	static float[] MenuAlphas () => Scenes.MenuPanels.Select (Alpha).ToArray ();
+
+	static string Output (Action act)
+	{
+		var old = Console.Out;
+		var output = new StringWriter ();
+		Console.SetOut (output);
+		try
+		{
+			act ();
+		}
+		finally
+		{
+			Console.SetOut (old);
+		}
+		return output.ToString ();
+	}
+
+	[Fact]
+	public void SavedProgressUnlocksTheFirstNLevels ()
+	{
+		for (int n = 1; n <= 10; n++)
+		{
+			PlayerPrefs.SetInt ("NightLevels", n);
+			var menu = OpenMenu ();
+			Assert.Equal (Enumerable.Range (0, 10).Select (k => k < n), menu.NightLevels.Select (b => b.isEnabled));
+			Assert.Equal (Enumerable.Range (0, 9).Select (k => k >= n - 1), menu.NLock.Select (s => s.enabled));
+		}
+	}
+
+	[Fact]
+	public void FreshInstallSavesOneAndValuesOutsideOneToTenChangeNothing ()
+	{
+		var menu = OpenMenu ();
+		Assert.Equal (1, PlayerPrefs.GetInt ("NightLevels"));
+		Assert.Equal (new[] { 0 }, Enumerable.Range (0, 10).Where (k => menu.NightLevels[k].isEnabled));
+		PlayerPrefs.SetInt ("NightLevels", 11);
+		menu = OpenMenu ();
+		Assert.All (menu.NightLevels, b => Assert.True (b.isEnabled));
+		Assert.All (menu.NLock, s => Assert.True (s.enabled));
+	}
+
+	[Fact]
+	public void MenuStartUnpausesShowsTheMainPanelAndCachesAds ()
+	{
+		Time.timeScale = 0;
+		var output = Output (() => OpenMenu ());
+		Assert.Equal (1, Time.timeScale);
+		Assert.Equal (new[] { 1f, 0f, 0f }, MenuAlphas ());
+		Assert.Contains ("Chartboost.cacheInterstitial Default", output);
+		Assert.Contains ("Chartboost.cacheMoreApps Default", output);
+	}
+
+	[Fact]
+	public void PlayShowsLevelSelectionAndAds ()
+	{
+		var output = Output (OpenMenu ().PlayGameButton);
+		Assert.Equal (new[] { 0f, 1f, 0f }, MenuAlphas ());
+		Assert.Contains ("Chartboost.showInterstitial Default", output);
+		Assert.Contains ("AdController.initAdWithSectionId YOUR_AD_SECTION_ID display\nAdController.loadAd", output);
+	}
+
+	[Fact]
+	public void BackShowsTheMainPanelAndLoadsAnAd ()
+	{
+		var menu = OpenMenu ();
+		menu.PlayGameButton ();
+		var output = Output (menu.LevelSBackButton);
+		Assert.Equal (new[] { 1f, 0f, 0f }, MenuAlphas ());
+		Assert.Contains ("AdController.loadAd", output);
+	}
+
+	[Fact]
+	public void MoreGamesShowsMoreApps ()
+	{
+		Assert.Contains ("Chartboost.showMoreApps Default", Output (OpenMenu ().MoreGameButton));
+	}
+
+	[Fact]
+	public void RateOpensTheStorePage ()
+	{
+		Assert.Contains ("Application.OpenURL market://details?id=com.example.sniperapp", Output (OpenMenu ().RateGameButton));
+	}
+
+	[Fact]
+	public void EachLevelButtonShowsLoadingThenLoadsItsBuildIndex ()
+	{
+		for (int n = 1; n <= 10; n++)
+		{
+			var menu = OpenMenu ();
+			typeof (MainMenu).GetMethod ("Level" + n).Invoke (menu, null);
+			Assert.Equal (new[] { 0f, 0f, 1f }, MenuAlphas ());
+			Assert.Equal (0, Application.loadedLevel);
+			Engine.Frame ();
+			Assert.Equal (n, Application.loadedLevel);
+			Assert.Null (GameObject.Find ("MainMenu"));
+		}
+	}
+
+	[Fact]
+	public void SightRayWakesTheSoldierAhead ()
+	{
+		var L = StartLevel (1);
+		Assert.True (L.Soldier.isact);
+		Assert.False (L.HeadSoldier.isact);
+	}
+
+	[Fact]
+	public void SightRayReachesFiveUnitsAheadAndWakesOnlyAnEnemy ()
+	{
+		foreach (var (z, name) in new[] { (6f, "Enemy"), (-4f, "Enemy"), (4f, "Soldier") })
+		{
+			var L = Scenes.Level (1);
+			L.Soldier.transform.position = new Vector3 (0, 0, z);
+			L.Soldier.name = name;
+			Engine.Frame ();
+			Assert.False (L.Soldier.isact);
+		}
+	}
+
+	[Fact]
+	public void RotateTurnsTwentyDegreesPerSecondOfGameTime ()
+	{
+		var L = StartLevel (1);
+		Engine.Frames (59);
+		Time.timeScale = 0.5f;
+		Engine.Frames (60);
+		var facing = L.Turner.transform.TransformDirection (Vector3.forward);
+		Assert.Equal (30, MathF.Atan2 (facing.x, facing.z) * 180 / MathF.PI, 1);
+	}
+
+	[Fact]
+	public void StandingSoldierFiresOnceWokenAndEndsTheGameAtZeroHealth ()
+	{
+		var L = StartLevel (1);
+		Assert.False (L.Soldier.GunFire.activeSelf);
+		Engine.Frames (20);
+		Assert.Equal (98, L.Player.Health);
+		Assert.True (L.Soldier.GunFire.activeSelf);
+		Assert.True (L.Soldier.GetComponent<Animation> ().IsPlaying ("fire"));
+		Assert.Equal (1, L.Soldier.GetComponent<AudioSource> ().oneShotsPlayed);
+		Assert.Equal (-1, L.Soldier.transform.TransformDirection (Vector3.forward).z, 3);
+		L.Player.Health = 2;
+		Engine.Frames (20);
+		Assert.False (L.Player.enabled);
+		Assert.Equal (1, Alpha ("GameOverPanel"));
+	}
+
+	[Fact]
+	public void StandingSoldierDiesOnceAtOneHundredLeavingARagdollForFiveSeconds ()
+	{
+		var L = StartLevel (1);
+		L.Soldier.ReceiveDamage (L.Shot (499, Hit (L.Soldier)));
+		Assert.False (L.Soldier.IsDead);
+		L.Soldier.ReceiveDamage (L.Shot (1, Hit (L.Soldier)));
+		L.Soldier.ReceiveDamage (L.Shot (1, Hit (L.Soldier)));
+		Engine.Frame ();
+		Assert.Equal (100, L.Soldier.Life);
+		Assert.Equal (1, L.UI.EnemyesDead);
+		Assert.Same (L.HeadSoldier.gameObject, GameObject.Find ("Enemy"));
+		Assert.Equal (new Vector3 (0, 0, 4), GameObject.Find ("EnemyRagdoll(Clone)").transform.position);
+		Engine.Frames (295);
+		Assert.NotNull (GameObject.Find ("EnemyRagdoll(Clone)"));
+		Engine.Frames (10);
+		Assert.Null (GameObject.Find ("EnemyRagdoll(Clone)"));
+	}
+
+	[Fact]
+	public void HeadShotSoldierFiresOnceHitAndDiesAtThreeHundredInItsMoversPlace ()
+	{
+		var L = StartLevel (1, sight: false);
+		var head = L.HeadSoldier;
+		Assert.False (head.GunFire.activeSelf);
+		head.ReceiveDamage (L.Shot (300, L.Helmet));
+		Engine.Frames (20);
+		Assert.Equal (98, L.Player.Health);
+		Assert.True (head.GunFire.activeSelf);
+		L.Player.Health = 2;
+		Engine.Frames (20);
+		Assert.False (L.Player.enabled);
+		Assert.Equal (1, Alpha ("GameOverPanel"));
+		head.ReceiveDamage (L.Shot (299, Hit (head)));
+		Assert.False (head.IsDead);
+		head.ReceiveDamage (L.Shot (1, Hit (head)));
+		Engine.Frame ();
+		Assert.Equal (1, L.UI.EnemyesDead);
+		Assert.Null (GameObject.Find ("SoldierMover"));
+		Assert.Equal (new Vector3 (3, 0, 8), GameObject.Find ("HeadSoldierRagdoll(Clone)").transform.position);
+	}
+
+	[Fact]
+	public void HostageDrainsHealthOnceHitAndEndsTheGameWhenShotDown ()
+	{
+		var L = StartLevel (1, sight: false);
+		L.Hostage.ReceiveDamage (L.Shot (300, L.Helmet));
+		L.Player.Health = 2;
+		Engine.Frames (20);
+		Assert.Equal (0, L.Player.Health);
+		Assert.True (L.Player.enabled);
+		Assert.Equal (0, Alpha ("GameOverPanel"));
+		L.Hostage.ReceiveDamage (L.Shot (300, Hit (L.Hostage)));
+		Engine.Frame ();
+		Assert.Null (GameObject.Find ("Hostage"));
+		Assert.Equal (new Vector3 (-3, 0, 8), GameObject.Find ("HostageRagdoll(Clone)").transform.position);
+		Assert.Equal (1, Alpha ("GameOverPanel"));
+		Time.timeScale = 1;
+		Engine.Frames (355);
+		Assert.NotNull (GameObject.Find ("HostageRagdoll(Clone)"));
+		Engine.Frames (10);
+		Assert.Null (GameObject.Find ("HostageRagdoll(Clone)"));
+	}
+
+	[Fact]
+	public void GameOverShowsItsPanelAndPauses ()
+	{
+		var L = StartLevel (1);
+		L.UI.GameOverFunction ();
+		Assert.Equal (1, Alpha ("GameOverPanel"));
+		Assert.Equal (0, Time.timeScale);
+	}
+
+	[Fact]
+	public void KillingEveryEnemyCompletesTheLevelAndUnlocksTheNext ()
+	{
+		var L = StartLevel (1);
+		L.Soldier.ReceiveDamage (L.Shot (500, Hit (L.Soldier)));
+		Assert.Equal (0, Alpha ("LevelCompletePanel"));
+		L.HeadSoldier.ReceiveDamage (L.Shot (300, Hit (L.HeadSoldier)));
+		Assert.Equal (1, Alpha ("LevelCompletePanel"));
+		Assert.Equal (0, Time.timeScale);
+		Assert.Equal (2, PlayerPrefs.GetInt ("NightLevels"));
+		Assert.True (OpenMenu ().NightLevels[1].isEnabled);
+	}
+
+	[Fact]
+	public void SavedProgressIsNeverLoweredAndStopsAtTheTenthLevel ()
+	{
+		PlayerPrefs.SetInt ("NightLevels", 5);
+		KillSoldiers (StartLevel (1));
+		Assert.Equal (5, PlayerPrefs.GetInt ("NightLevels"));
+		KillSoldiers (StartLevel (10));
+		Assert.Equal (10, PlayerPrefs.GetInt ("NightLevels"));
+	}
+
+	[Fact]
+	public void MetalHitsAndHitsWithoutAColliderWakeButCostNoLife ()
+	{
+		var L = StartLevel (1, sight: false);
+		foreach (dynamic target in new object[] { L.Soldier, L.HeadSoldier, L.Hostage })
+		{
+			target.ReceiveDamage (L.Shot (500, L.Helmet));
+			target.ReceiveDamage (L.Shot (500, null));
+			Assert.Equal (600f, (float) target.Life);
+			Assert.True ((bool) target.isact);
+		}
+	}
+}
