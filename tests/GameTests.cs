@@ -36,6 +36,14 @@ public class GameTests
 		L.HeadSoldier.ReceiveDamage (L.Shot (300, Hit (L.HeadSoldier)));
 	}
 
+	static void AssertStaysFor (string name, int seconds)
+	{
+		Engine.Frames (seconds * 60 - 5);
+		Assert.NotNull (GameObject.Find (name));
+		Engine.Frames (10);
+		Assert.Null (GameObject.Find (name));
+	}
+
 	static Collider Hit (Component target) => target.GetComponent<Collider> ();
 	static float Alpha (string panel) => GameObject.Find (panel).GetComponent<UIPanel> ().alpha;
 	static float[] MenuAlphas () => Scenes.MenuPanels.Select (Alpha).ToArray ();
@@ -199,10 +207,7 @@ public class GameTests
 		Assert.Equal (1, L.UI.EnemyesDead);
 		Assert.Same (L.HeadSoldier.gameObject, GameObject.Find ("Enemy"));
 		Assert.Equal (new Vector3 (0, 0, 4), GameObject.Find ("EnemyRagdoll(Clone)").transform.position);
-		Engine.Frames (295);
-		Assert.NotNull (GameObject.Find ("EnemyRagdoll(Clone)"));
-		Engine.Frames (10);
-		Assert.Null (GameObject.Find ("EnemyRagdoll(Clone)"));
+		AssertStaysFor ("EnemyRagdoll(Clone)", 5);
 	}
 
 	[Fact]
@@ -244,10 +249,7 @@ public class GameTests
 		Assert.Equal (new Vector3 (-3, 0, 8), GameObject.Find ("HostageRagdoll(Clone)").transform.position);
 		Assert.Equal (1, Alpha ("GameOverPanel"));
 		Time.timeScale = 1;
-		Engine.Frames (355);
-		Assert.NotNull (GameObject.Find ("HostageRagdoll(Clone)"));
-		Engine.Frames (10);
-		Assert.Null (GameObject.Find ("HostageRagdoll(Clone)"));
+		AssertStaysFor ("HostageRagdoll(Clone)", 6);
 	}
 
 	[Fact]
