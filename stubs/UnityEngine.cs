@@ -194,8 +194,10 @@ namespace UnityEngine
 				Vector3 toCentre = o.transform.position - origin;
 				float along = Vector3.Dot (toCentre, direction);
 				float inside = sphere.radius * sphere.radius - Vector3.Dot (toCentre, toCentre) + along * along;
-				float enter = along - MathF.Sqrt (MathF.Max (inside, 0));
-				if (inside >= 0 && enter >= 0 && enter <= maxDistance)
+				if (inside < 0)
+					continue;
+				float enter = along - MathF.Sqrt (inside);
+				if (enter >= 0 && enter <= maxDistance)
 				{
 					maxDistance = enter;
 					hitInfo.collider = sphere;
@@ -231,7 +233,7 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
+		public float r, a;
 		public static Color red => new Color { r = 1, a = 1 };
 	}
 
@@ -302,7 +304,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Engine
 	{
-		public const float Step = 1 / 60f;
+		const float Step = 1 / 60f;
 		internal static List<(GameObject obj, float at)> destroys = new List<(GameObject, float)> ();
 		internal static int levelToLoad = -1;
 
