@@ -54,7 +54,7 @@ public class StandingSoldierBodyScript : MonoBehaviour, SoldirBodyOneShoot
 				{
 					i=0;
 					PController.Health-=2;
-					if(PController.Health==0)
+					if(PController.Health<=0)
 					{
 						Playerrr.GetComponent<TPSA_PlayerController>().Die();
 						UIscriptcallin.GetComponent<GamePlay>().GameOverFunction ();

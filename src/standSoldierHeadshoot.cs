@@ -50,7 +50,7 @@ public class standSoldierHeadshoot : MonoBehaviour, SoldirBodyOneShoot
 				{
 					i=0;
 					PController.Health-=2;
-					if(PController.Health==0)
+					if(PController.Health<=0)
 					{
 						Playerrr.GetComponent<TPSA_PlayerController>().Die();
 						UIScriptcalling.GetComponent<GamePlay>().GameOverFunction();

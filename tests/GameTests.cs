@@ -220,7 +220,7 @@ public class GameTests
 		Engine.Frames (20);
 		Assert.Equal (98, L.Player.Health);
 		Assert.True (head.GunFire.activeSelf);
-		L.Player.Health = 2;
+		L.Player.Health = 1;
 		Engine.Frames (20);
 		Assert.False (L.Player.enabled);
 		Assert.Equal (1, Alpha ("GameOverPanel"));
@@ -250,6 +250,9 @@ public class GameTests
 		Assert.Equal (1, Alpha ("GameOverPanel"));
 		Time.timeScale = 1;
 		AssertStaysFor ("HostageRagdoll(Clone)", 6);
+		L.Soldier.solderActive ();
+		Engine.Frames (20);
+		Assert.False (L.Player.enabled);
 	}
 
 	[Fact]
