@@ -250,6 +250,7 @@ public class GameTests
 		Assert.Equal (1, Alpha ("GameOverPanel"));
 		Time.timeScale = 1;
 		AssertStaysFor ("HostageRagdoll(Clone)", 6);
+		// The hostage left health at 0; the soldier's next shot takes it below and ends the game.
 		L.Soldier.solderActive ();
 		Engine.Frames (20);
 		Assert.False (L.Player.enabled);
