@@ -154,6 +154,16 @@ public static class Program
 		menu = Scenes.Menu ();
 		Engine.Frame ();
 		Console.WriteLine ("Menu again: timeScale " + Time.timeScale + ", open levels " + Open (menu));
+
+		// Level 1 again, where the hostage's drain and the soldier's shots together take health past 0.
+		menu.Level1 ();
+		Engine.Frame ();
+		L = Scenes.Level (Application.loadedLevel);
+		Engine.Frame ();
+		L.Hostage.ReceiveDamage (L.Shot (300, L.Helmet));
+		Engine.Frames (520);
+		Console.WriteLine ("Level 1 again, soldier and hostage firing for 520 frames: player health " + L.Player.Health + ", player alive " + L.Player.enabled
+			+ ", game over panel " + GameObject.Find ("GameOverPanel").GetComponent<UIPanel> ().alpha + ", timeScale " + Time.timeScale);
 	}
 
 	static string Open (MainMenu menu) => string.Join (",", Enumerable.Range (1, 10).Where (n => menu.NightLevels[n - 1].isEnabled));
