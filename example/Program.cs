@@ -52,44 +52,44 @@ public static class Scenes
 	public static Level Level (int index)
 	{
 		Engine.Load (index);
-		var L = new Level ();
+		var level = new Level ();
 		var player = new GameObject ("Player");
 		player.transform.position = new Vector3 (0, 0, -10);
-		L.Player = player.AddComponent<TPSA_PlayerController> ();
+		level.Player = player.AddComponent<TPSA_PlayerController> ();
 		var ui = new GameObject ("UI Root");
-		L.UI = ui.AddComponent<GamePlay> ();
-		L.UI.EnemyesCount = 2;
+		level.UI = ui.AddComponent<GamePlay> ();
+		level.UI.EnemyesCount = 2;
 		new GameObject ("GameOverPanel").AddComponent<UIPanel> ().alpha = 0;
 		new GameObject ("LevelCompletePanel").AddComponent<UIPanel> ().alpha = 0;
 
-		L.Soldier = Soldier<StandingSoldierBodyScript> (L, new Vector3 (0, 0, 4), "EnemyRagdoll");
-		L.Soldier.UIscriptcallin = ui;
+		level.Soldier = Soldier<StandingSoldierBodyScript> (level, new Vector3 (0, 0, 4), "EnemyRagdoll");
+		level.Soldier.UIscriptcallin = ui;
 		var helmet = new GameObject ("Helmet") { tag = "Metal" };
 		helmet.transform.position = new Vector3 (0, 1.8f, 4);
-		L.Helmet = helmet.AddComponent<SphereCollider> ();
+		level.Helmet = helmet.AddComponent<SphereCollider> ();
 
-		L.HeadSoldier = Soldier<standSoldierHeadshoot> (L, new Vector3 (3, 1, 8), "HeadSoldierRagdoll");
-		L.HeadSoldier.UIScriptcalling = ui;
-		L.HeadSoldier.Soldierformoveenable = new GameObject ("SoldierMover");
-		L.HeadSoldier.Soldierformoveenable.transform.position = new Vector3 (3, 0, 8);
+		level.HeadSoldier = Soldier<standSoldierHeadshoot> (level, new Vector3 (3, 1, 8), "HeadSoldierRagdoll");
+		level.HeadSoldier.UIScriptcalling = ui;
+		level.HeadSoldier.Soldierformoveenable = new GameObject ("SoldierMover");
+		level.HeadSoldier.Soldierformoveenable.transform.position = new Vector3 (3, 0, 8);
 
 		var hostage = new GameObject ("Hostage");
 		hostage.transform.position = new Vector3 (-3, 0, 8);
 		hostage.AddComponent<SphereCollider> ();
-		L.Hostage = hostage.AddComponent<boyscript> ();
-		L.Hostage.PController = L.Player;
-		L.Hostage.UIScriptcalling = ui;
-		L.Hostage.ragdoll = Prefab ("HostageRagdoll");
+		level.Hostage = hostage.AddComponent<boyscript> ();
+		level.Hostage.PController = level.Player;
+		level.Hostage.UIScriptcalling = ui;
+		level.Hostage.ragdoll = Prefab ("HostageRagdoll");
 
-		L.Sight = new GameObject ("Sight");
-		L.Sight.AddComponent<EnemySightRay> ();
-		L.Turner = new GameObject ("Turner");
-		L.Turner.AddComponent<rotate> ();
-		return L;
+		level.Sight = new GameObject ("Sight");
+		level.Sight.AddComponent<EnemySightRay> ();
+		level.Turner = new GameObject ("Turner");
+		level.Turner.AddComponent<rotate> ();
+		return level;
 	}
 
 	// A soldier as the scene holds it: a collider named "Enemy", its fire clip, sound and gun fire.
-	static T Soldier<T> (Level L, Vector3 at, string ragdoll) where T : MonoBehaviour, new ()
+	static T Soldier<T> (Level level, Vector3 at, string ragdoll) where T : MonoBehaviour, new ()
 	{
 		var o = new GameObject ("Enemy");
 		o.transform.position = at;
@@ -98,8 +98,8 @@ public static class Scenes
 		var fire = new AnimationClip { name = "fire" };
 		o.AddComponent<Animation> ().AddClip (fire, fire.name);
 		dynamic s = o.AddComponent<T> ();
-		s.PController = L.Player;
-		s.Playerrr = L.Player.gameObject;
+		s.PController = level.Player;
+		s.Playerrr = level.Player.gameObject;
 		s.fire = fire;
 		s.firesound = new AudioClip { name = "shot" };
 		s.GunFire = new GameObject ("GunFire");
@@ -135,19 +135,19 @@ public static class Program
 		Engine.Frame ();
 		Console.WriteLine ("After the frame: loadedLevel " + Application.loadedLevel + ", menu gone " + (GameObject.Find ("MainMenu") == null));
 
-		var L = Scenes.Level (Application.loadedLevel);
+		var level = Scenes.Level (Application.loadedLevel);
 		Engine.Frames (2);
-		Console.WriteLine ("Sight ray: soldier active " + L.Soldier.isact + ", head-shot soldier active " + L.HeadSoldier.isact);
+		Console.WriteLine ("Sight ray: soldier active " + level.Soldier.isact + ", head-shot soldier active " + level.HeadSoldier.isact);
 		Engine.Frames (60);
-		Console.WriteLine ("After 62 frames: player health " + L.Player.Health + ", gun fire shown " + L.Soldier.GunFire.activeSelf
-			+ ", fire sounds " + L.Soldier.GetComponent<AudioSource> ().oneShotsPlayed + ", turner facing " + L.Turner.transform.TransformDirection (Vector3.forward));
-		L.Soldier.ReceiveDamage (L.Shot (300, L.Helmet));
-		Console.WriteLine ("Shot on the Metal helmet: soldier Life " + L.Soldier.Life);
-		L.Soldier.ReceiveDamage (L.Shot (500, L.Soldier.GetComponent<Collider> ()));
-		L.HeadSoldier.ReceiveDamage (L.Shot (300, L.HeadSoldier.GetComponent<Collider> ()));
+		Console.WriteLine ("After 62 frames: player health " + level.Player.Health + ", gun fire shown " + level.Soldier.GunFire.activeSelf
+			+ ", fire sounds " + level.Soldier.GetComponent<AudioSource> ().oneShotsPlayed + ", turner facing " + level.Turner.transform.TransformDirection (Vector3.forward));
+		level.Soldier.ReceiveDamage (level.Shot (300, level.Helmet));
+		Console.WriteLine ("Shot on the Metal helmet: soldier Life " + level.Soldier.Life);
+		level.Soldier.ReceiveDamage (level.Shot (500, level.Soldier.GetComponent<Collider> ()));
+		level.HeadSoldier.ReceiveDamage (level.Shot (300, level.HeadSoldier.GetComponent<Collider> ()));
 		Engine.Frame ();
-		Console.WriteLine ("Both soldiers shot: Life " + L.Soldier.Life + " and " + L.HeadSoldier.Life + ", ragdolls at " + GameObject.Find ("EnemyRagdoll(Clone)").transform.position
-			+ " and " + GameObject.Find ("HeadSoldierRagdoll(Clone)").transform.position + ", head-shot soldier's mover gone " + (GameObject.Find ("SoldierMover") == null) + ", kills " + L.UI.EnemyesDead);
+		Console.WriteLine ("Both soldiers shot: Life " + level.Soldier.Life + " and " + level.HeadSoldier.Life + ", ragdolls at " + GameObject.Find ("EnemyRagdoll(Clone)").transform.position
+			+ " and " + GameObject.Find ("HeadSoldierRagdoll(Clone)").transform.position + ", head-shot soldier's mover gone " + (GameObject.Find ("SoldierMover") == null) + ", kills " + level.UI.EnemyesDead);
 		Console.WriteLine ("Level complete panel " + GameObject.Find ("LevelCompletePanel").GetComponent<UIPanel> ().alpha + ", timeScale " + Time.timeScale
 			+ ", saved NightLevels " + PlayerPrefs.GetInt ("NightLevels"));
 
@@ -158,11 +158,11 @@ public static class Program
 		// Level 1 again, where the hostage's drain and the soldier's shots together take health past 0.
 		menu.Level1 ();
 		Engine.Frame ();
-		L = Scenes.Level (Application.loadedLevel);
+		level = Scenes.Level (Application.loadedLevel);
 		Engine.Frame ();
-		L.Hostage.ReceiveDamage (L.Shot (300, L.Helmet));
+		level.Hostage.ReceiveDamage (level.Shot (300, level.Helmet));
 		Engine.Frames (520);
-		Console.WriteLine ("Level 1 again, soldier and hostage firing for 520 frames: player health " + L.Player.Health + ", player alive " + L.Player.enabled
+		Console.WriteLine ("Level 1 again, soldier and hostage firing for 520 frames: player health " + level.Player.Health + ", player alive " + level.Player.enabled
 			+ ", game over panel " + GameObject.Find ("GameOverPanel").GetComponent<UIPanel> ().alpha + ", timeScale " + Time.timeScale);
 	}
 

@@ -24,16 +24,16 @@ public class GameTests
 
 	static Level StartLevel (int index, bool sight = true)
 	{
-		var L = Scenes.Level (index);
-		L.Sight.SetActive (sight);
+		var level = Scenes.Level (index);
+		level.Sight.SetActive (sight);
 		Engine.Frame ();
-		return L;
+		return level;
 	}
 
-	static void KillSoldiers (Level L)
+	static void KillSoldiers (Level level)
 	{
-		L.Soldier.ReceiveDamage (L.Shot (500, Hit (L.Soldier)));
-		L.HeadSoldier.ReceiveDamage (L.Shot (300, Hit (L.HeadSoldier)));
+		level.Soldier.ReceiveDamage (level.Shot (500, Hit (level.Soldier)));
+		level.HeadSoldier.ReceiveDamage (level.Shot (300, Hit (level.HeadSoldier)));
 	}
 
 	static void AssertStaysFor (string name, int seconds)
@@ -148,9 +148,9 @@ public class GameTests
 	[Fact]
 	public void SightRayWakesTheSoldierAhead ()
 	{
-		var L = StartLevel (1);
-		Assert.True (L.Soldier.isact);
-		Assert.False (L.HeadSoldier.isact);
+		var level = StartLevel (1);
+		Assert.True (level.Soldier.isact);
+		Assert.False (level.HeadSoldier.isact);
 	}
 
 	[Fact]
@@ -158,54 +158,54 @@ public class GameTests
 	{
 		foreach (var (z, name) in new[] { (6f, "Enemy"), (-4f, "Enemy"), (4f, "Soldier") })
 		{
-			var L = Scenes.Level (1);
-			L.Soldier.transform.position = new Vector3 (0, 0, z);
-			L.Soldier.name = name;
+			var level = Scenes.Level (1);
+			level.Soldier.transform.position = new Vector3 (0, 0, z);
+			level.Soldier.name = name;
 			Engine.Frame ();
-			Assert.False (L.Soldier.isact);
+			Assert.False (level.Soldier.isact);
 		}
 	}
 
 	[Fact]
 	public void RotateTurnsTwentyDegreesPerSecondOfGameTime ()
 	{
-		var L = StartLevel (1);
+		var level = StartLevel (1);
 		Engine.Frames (59);
 		Time.timeScale = 0.5f;
 		Engine.Frames (60);
-		var facing = L.Turner.transform.TransformDirection (Vector3.forward);
+		var facing = level.Turner.transform.TransformDirection (Vector3.forward);
 		Assert.Equal (30, MathF.Atan2 (facing.x, facing.z) * 180 / MathF.PI, 1);
 	}
 
 	[Fact]
 	public void StandingSoldierFiresOnceWokenAndEndsTheGameAtZeroHealth ()
 	{
-		var L = StartLevel (1);
-		Assert.False (L.Soldier.GunFire.activeSelf);
+		var level = StartLevel (1);
+		Assert.False (level.Soldier.GunFire.activeSelf);
 		Engine.Frames (20);
-		Assert.Equal (98, L.Player.Health);
-		Assert.True (L.Soldier.GunFire.activeSelf);
-		Assert.True (L.Soldier.GetComponent<Animation> ().IsPlaying ("fire"));
-		Assert.Equal (1, L.Soldier.GetComponent<AudioSource> ().oneShotsPlayed);
-		Assert.Equal (-1, L.Soldier.transform.TransformDirection (Vector3.forward).z, 3);
-		L.Player.Health = 2;
+		Assert.Equal (98, level.Player.Health);
+		Assert.True (level.Soldier.GunFire.activeSelf);
+		Assert.True (level.Soldier.GetComponent<Animation> ().IsPlaying ("fire"));
+		Assert.Equal (1, level.Soldier.GetComponent<AudioSource> ().oneShotsPlayed);
+		Assert.Equal (-1, level.Soldier.transform.TransformDirection (Vector3.forward).z, 3);
+		level.Player.Health = 2;
 		Engine.Frames (20);
-		Assert.False (L.Player.enabled);
+		Assert.False (level.Player.enabled);
 		Assert.Equal (1, Alpha ("GameOverPanel"));
 	}
 
 	[Fact]
 	public void StandingSoldierDiesOnceAtOneHundredLeavingARagdollForFiveSeconds ()
 	{
-		var L = StartLevel (1);
-		L.Soldier.ReceiveDamage (L.Shot (499, Hit (L.Soldier)));
-		Assert.False (L.Soldier.IsDead);
-		L.Soldier.ReceiveDamage (L.Shot (1, Hit (L.Soldier)));
-		L.Soldier.ReceiveDamage (L.Shot (1, Hit (L.Soldier)));
+		var level = StartLevel (1);
+		level.Soldier.ReceiveDamage (level.Shot (499, Hit (level.Soldier)));
+		Assert.False (level.Soldier.IsDead);
+		level.Soldier.ReceiveDamage (level.Shot (1, Hit (level.Soldier)));
+		level.Soldier.ReceiveDamage (level.Shot (1, Hit (level.Soldier)));
 		Engine.Frame ();
-		Assert.Equal (100, L.Soldier.Life);
-		Assert.Equal (1, L.UI.EnemyesDead);
-		Assert.Same (L.HeadSoldier.gameObject, GameObject.Find ("Enemy"));
+		Assert.Equal (100, level.Soldier.Life);
+		Assert.Equal (1, level.UI.EnemyesDead);
+		Assert.Same (level.HeadSoldier.gameObject, GameObject.Find ("Enemy"));
 		Assert.Equal (new Vector3 (0, 0, 4), GameObject.Find ("EnemyRagdoll(Clone)").transform.position);
 		AssertStaysFor ("EnemyRagdoll(Clone)", 5);
 	}
@@ -213,22 +213,22 @@ public class GameTests
 	[Fact]
 	public void HeadShotSoldierFiresOnceHitAndDiesAtThreeHundredInItsMoversPlace ()
 	{
-		var L = StartLevel (1, sight: false);
-		var head = L.HeadSoldier;
+		var level = StartLevel (1, sight: false);
+		var head = level.HeadSoldier;
 		Assert.False (head.GunFire.activeSelf);
-		head.ReceiveDamage (L.Shot (300, L.Helmet));
+		head.ReceiveDamage (level.Shot (300, level.Helmet));
 		Engine.Frames (20);
-		Assert.Equal (98, L.Player.Health);
+		Assert.Equal (98, level.Player.Health);
 		Assert.True (head.GunFire.activeSelf);
-		L.Player.Health = 1;
+		level.Player.Health = 1;
 		Engine.Frames (20);
-		Assert.False (L.Player.enabled);
+		Assert.False (level.Player.enabled);
 		Assert.Equal (1, Alpha ("GameOverPanel"));
-		head.ReceiveDamage (L.Shot (299, Hit (head)));
+		head.ReceiveDamage (level.Shot (299, Hit (head)));
 		Assert.False (head.IsDead);
-		head.ReceiveDamage (L.Shot (1, Hit (head)));
+		head.ReceiveDamage (level.Shot (1, Hit (head)));
 		Engine.Frame ();
-		Assert.Equal (1, L.UI.EnemyesDead);
+		Assert.Equal (1, level.UI.EnemyesDead);
 		Assert.Null (GameObject.Find ("SoldierMover"));
 		Assert.Equal (new Vector3 (3, 0, 8), GameObject.Find ("HeadSoldierRagdoll(Clone)").transform.position);
 	}
@@ -236,14 +236,14 @@ public class GameTests
 	[Fact]
 	public void HostageDrainsHealthOnceHitAndEndsTheGameWhenShotDown ()
 	{
-		var L = StartLevel (1, sight: false);
-		L.Hostage.ReceiveDamage (L.Shot (300, L.Helmet));
-		L.Player.Health = 2;
+		var level = StartLevel (1, sight: false);
+		level.Hostage.ReceiveDamage (level.Shot (300, level.Helmet));
+		level.Player.Health = 2;
 		Engine.Frames (20);
-		Assert.Equal (0, L.Player.Health);
-		Assert.True (L.Player.enabled);
+		Assert.Equal (0, level.Player.Health);
+		Assert.True (level.Player.enabled);
 		Assert.Equal (0, Alpha ("GameOverPanel"));
-		L.Hostage.ReceiveDamage (L.Shot (300, Hit (L.Hostage)));
+		level.Hostage.ReceiveDamage (level.Shot (300, Hit (level.Hostage)));
 		Engine.Frame ();
 		Assert.Null (GameObject.Find ("Hostage"));
 		Assert.Equal (new Vector3 (-3, 0, 8), GameObject.Find ("HostageRagdoll(Clone)").transform.position);
@@ -251,16 +251,16 @@ public class GameTests
 		Time.timeScale = 1;
 		AssertStaysFor ("HostageRagdoll(Clone)", 6);
 		// The hostage left health at 0; the soldier's next shot takes it below and ends the game.
-		L.Soldier.solderActive ();
+		level.Soldier.solderActive ();
 		Engine.Frames (20);
-		Assert.False (L.Player.enabled);
+		Assert.False (level.Player.enabled);
 	}
 
 	[Fact]
 	public void GameOverShowsItsPanelAndPauses ()
 	{
-		var L = StartLevel (1);
-		L.UI.GameOverFunction ();
+		var level = StartLevel (1);
+		level.UI.GameOverFunction ();
 		Assert.Equal (1, Alpha ("GameOverPanel"));
 		Assert.Equal (0, Time.timeScale);
 	}
@@ -268,10 +268,10 @@ public class GameTests
 	[Fact]
 	public void KillingEveryEnemyCompletesTheLevelAndUnlocksTheNext ()
 	{
-		var L = StartLevel (1);
-		L.Soldier.ReceiveDamage (L.Shot (500, Hit (L.Soldier)));
+		var level = StartLevel (1);
+		level.Soldier.ReceiveDamage (level.Shot (500, Hit (level.Soldier)));
 		Assert.Equal (0, Alpha ("LevelCompletePanel"));
-		L.HeadSoldier.ReceiveDamage (L.Shot (300, Hit (L.HeadSoldier)));
+		level.HeadSoldier.ReceiveDamage (level.Shot (300, Hit (level.HeadSoldier)));
 		Assert.Equal (1, Alpha ("LevelCompletePanel"));
 		Assert.Equal (0, Time.timeScale);
 		Assert.Equal (2, PlayerPrefs.GetInt ("NightLevels"));
@@ -291,11 +291,11 @@ public class GameTests
 	[Fact]
 	public void MetalHitsAndHitsWithoutAColliderWakeButCostNoLife ()
 	{
-		var L = StartLevel (1, sight: false);
-		foreach (dynamic target in new object[] { L.Soldier, L.HeadSoldier, L.Hostage })
+		var level = StartLevel (1, sight: false);
+		foreach (dynamic target in new object[] { level.Soldier, level.HeadSoldier, level.Hostage })
 		{
-			target.ReceiveDamage (L.Shot (500, L.Helmet));
-			target.ReceiveDamage (L.Shot (500, null));
+			target.ReceiveDamage (level.Shot (500, level.Helmet));
+			target.ReceiveDamage (level.Shot (500, null));
 			Assert.Equal (600f, (float) target.Life);
 			Assert.True ((bool) target.isact);
 		}
