@@ -91,20 +91,20 @@ public static class Scenes
 	// A soldier as the scene holds it: a collider named "Enemy", its fire clip, sound and gun fire.
 	static T Soldier<T> (Level level, Vector3 at, string ragdoll) where T : MonoBehaviour, new ()
 	{
-		var o = new GameObject ("Enemy");
-		o.transform.position = at;
-		o.AddComponent<SphereCollider> ();
-		o.AddComponent<AudioSource> ();
+		var enemy = new GameObject ("Enemy");
+		enemy.transform.position = at;
+		enemy.AddComponent<SphereCollider> ();
+		enemy.AddComponent<AudioSource> ();
 		var fire = new AnimationClip { name = "fire" };
-		o.AddComponent<Animation> ().AddClip (fire, fire.name);
-		dynamic s = o.AddComponent<T> ();
-		s.PController = level.Player;
-		s.Playerrr = level.Player.gameObject;
-		s.fire = fire;
-		s.firesound = new AudioClip { name = "shot" };
-		s.GunFire = new GameObject ("GunFire");
-		s.EnemyRagdoll = Prefab (ragdoll);
-		return (T) s;
+		enemy.AddComponent<Animation> ().AddClip (fire, fire.name);
+		dynamic soldier = enemy.AddComponent<T> ();
+		soldier.PController = level.Player;
+		soldier.Playerrr = level.Player.gameObject;
+		soldier.fire = fire;
+		soldier.firesound = new AudioClip { name = "shot" };
+		soldier.GunFire = new GameObject ("GunFire");
+		soldier.EnemyRagdoll = Prefab (ragdoll);
+		return (T) soldier;
 	}
 
 	// A prefab is no object of the scene.
